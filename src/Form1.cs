@@ -630,7 +630,7 @@ namespace WordListMaker
 					d.Definition = tempdef;
 					d.WordPart = tempword;
 					al.Sort();
-					if (!al.Contains(d))
+					if (al.BinarySearch(d) < 0)
 					{
 						al.Add(new mDictionaryDefinition(d));
 						this.Definition = new mDictionaryDefinition[al.Count];
