@@ -984,7 +984,7 @@ namespace WordListMaker
 			public DateTime StartDate;
 			public DateTime StopDate;
 
-			public string m_StringValue;
+			public string m_StringValue = "";
 			public int m_DecimalValue;
 
 			public string ErrorMessage;
