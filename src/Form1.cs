@@ -98,7 +98,7 @@ namespace WordListMaker
 				{
 					// This branch accepts letters from any script, combining marks and digits. The
 					// apostrophe and number flags are not consulted here.
-					RegexPattern = @"\b[\p{L}\p{M}*A-Za-z'0-9]+\b";
+					RegexPattern = @"\b[\p{L}\p{M}A-Za-z'0-9]+\b";
 				}
 				else if (Allowapostrophe && AllowNumbers)
 				{
@@ -862,9 +862,15 @@ namespace WordListMaker
 				{
 					System.Data.OleDb.OleDbConnection m_con = new System.Data.OleDb.OleDbConnection(this.m_DataBaseConnectionString);
 					System.Data.OleDb.OleDbCommand MyCommand = new System.Data.OleDb.OleDbCommand(SQLString, m_con);
-					MyCommand.Connection.Open();
-					MyCommand.ExecuteNonQuery();
-					m_con.Close();
+					try
+					{
+						MyCommand.Connection.Open();
+						MyCommand.ExecuteNonQuery();
+					}
+					finally
+					{
+						m_con.Close();
+					}
 				}
 			}
 		}

@@ -107,7 +107,7 @@ namespace System.Data.OleDb
 
 		public int Fill(DataSet dataSet)
 		{
-			// As the framework's adapter does, a closed connection is opened for the fill and closed after it.
+			// As the framework's adapter does, a closed connection is opened for the fill and closed after it, also when it fails.
 			OleDbConnection connection = this.m_SelectCommand.Connection;
 			bool wasClosed = connection.State == ConnectionState.Closed;
 			if (wasClosed)
@@ -115,24 +115,30 @@ namespace System.Data.OleDb
 				connection.Open();
 			}
 			DataTable table = dataSet.Tables.Add("Table");
-			using (SqliteCommand command = this.m_SelectCommand.CreateSqliteCommand())
-			using (SqliteDataReader reader = command.ExecuteReader())
+			try
 			{
-				for (int i = 0; i < reader.FieldCount; i++)
+				using (SqliteCommand command = this.m_SelectCommand.CreateSqliteCommand())
+				using (SqliteDataReader reader = command.ExecuteReader())
 				{
-					Type type = reader.GetFieldType(i);
-					table.Columns.Add(reader.GetName(i), type == typeof(long) ? typeof(int) : type);
-				}
-				object[] values = new object[reader.FieldCount];
-				while (reader.Read())
-				{
-					reader.GetValues(values);
-					table.Rows.Add(values);
+					for (int i = 0; i < reader.FieldCount; i++)
+					{
+						Type type = reader.GetFieldType(i);
+						table.Columns.Add(reader.GetName(i), type == typeof(long) ? typeof(int) : type);
+					}
+					object[] values = new object[reader.FieldCount];
+					while (reader.Read())
+					{
+						reader.GetValues(values);
+						table.Rows.Add(values);
+					}
 				}
 			}
-			if (wasClosed)
+			finally
 			{
-				connection.Close();
+				if (wasClosed)
+				{
+					connection.Close();
+				}
 			}
 			return table.Rows.Count;
 		}
