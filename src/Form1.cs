@@ -268,8 +268,7 @@ namespace WordListMaker
 							this.DictionaryIsLoaded = false;
 							if (DictionaryIsLoaded)
 							{
-								mDictionaryEntry me = new mDictionaryEntry();
-								me = new mDictionaryEntry(this.m_DictionaryDataBase.GetEntry(listword));
+								mDictionaryEntry me = new mDictionaryEntry(this.m_DictionaryDataBase.GetEntry(listword));
 								if (me.Word.Length > 0)
 								{
 									for (int j = 0; j < me.Definition.Length; j++)
@@ -306,7 +305,7 @@ namespace WordListMaker
 							sw.WriteLine(wf.word);
 						}
 
-						string listword = (string)wf.word;
+						string listword = wf.word;
 						if (IncludeDefinitions)
 						{
 							// This shows the position counted from the top of the output. For
@@ -321,8 +320,7 @@ namespace WordListMaker
 							this.DictionaryIsLoaded = false;
 							if (DictionaryIsLoaded)
 							{
-								mDictionaryEntry me = new mDictionaryEntry();
-								me = new mDictionaryEntry(this.m_DictionaryDataBase.GetEntry(listword));
+								mDictionaryEntry me = new mDictionaryEntry(this.m_DictionaryDataBase.GetEntry(listword));
 								if (me.Word.Length > 0)
 								{
 									for (int j = 0; j < me.Definition.Length; j++)
@@ -1515,8 +1513,7 @@ namespace WordListMaker
 				string def = word;
 
 				string pathname = System.AppDomain.CurrentDomain.BaseDirectory;
-				string savefilename1 = pathname + "CurrentDictionaryEntry.txt";
-				string FileName = savefilename1;
+				string FileName = pathname + "CurrentDictionaryEntry.txt";
 				string URL = "http://www.m-w.com/cgi-bin/dictionary?book=Dictionary&va=" + word.Trim() + "&x=" + randint.ToString() + "&y=" + randint1.ToString();
 
 				WebClient downloader = new WebClient();
