@@ -1796,13 +1796,13 @@ namespace WordListMaker
 		
 			// load new text
 			StreamReader sr = new StreamReader(FileToSaveTo, Encoding.Default);
-			string HTMLSpacer = "\r\n";
+			string LineBreak = "\r\n";
 			string currentLine = sr.ReadLine();
 			while (currentLine != null)
 			{
 				// The list file is shown line by line with CRLF endings so the multiline box
 				// breaks lines.
-				textBox2.Text += currentLine + HTMLSpacer;
+				textBox2.Text += currentLine + LineBreak;
 
 				currentLine = sr.ReadLine();
 			}
